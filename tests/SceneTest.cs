@@ -12,14 +12,4 @@ public abstract class SceneTest
     {
         PlayerLoop.Reset();
     }
-
-    protected static GameObject Box(string name, Vector3 position, Vector3 size, bool isTrigger = false)
-    {
-        var box = new GameObject(name);
-        box.transform.position = position;
-        BoxCollider collider = box.AddComponent<BoxCollider>();
-        collider.size = size;
-        collider.isTrigger = isTrigger;
-        return box;
-    }
 }
