@@ -8,7 +8,7 @@ public class Raycast_04 : MonoBehaviour
 {
 
    /// <summary>
-   /// Never assigned here, so it has to be set before the first hit or the force lines will throw.
+   /// The body on the root of this hierarchy, taken in Start.
    /// </summary>
    Rigidbody parent;
     
@@ -39,7 +39,7 @@ public class Raycast_04 : MonoBehaviour
  
   void Start()
   {
-       
+        parent = transform.root.GetComponent<Rigidbody>();
 
     }
 
