@@ -18,6 +18,7 @@ namespace UnityEngine
         {
             for (int frame = 0; frame < frames; frame++)
             {
+                time += Time.fixedDeltaTime;
                 foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
                 {
                     behaviour.started = true;
@@ -25,7 +26,6 @@ namespace UnityEngine
                 }
                 Broadcast("FixedUpdate");
                 Physics.Simulate(Time.fixedDeltaTime);
-                time += Time.fixedDeltaTime;
                 Broadcast("Update");
                 foreach (var due in invokes.Where(i => i.at <= time + 1e-6).ToList())
                 {
