@@ -52,4 +52,111 @@ public class CarTests : SceneTest
         PlayerLoop.Step(10);
         Assert.InRange(body.velocity.z, 0f, 1f);
     }
+
+    [Fact]
+    public void SteeringGivesAckermannAnglesToTheFrontWheelsOnlyAndWidensWithSpeed()
+    {
+        Input.SetAxis("Horizontal", 1);
+        PlayerLoop.Step();
+        // At rest the radius is 2: the outer (left) wheel gets atan(2/2.5), the inner atan(2/1.5).
+        Assert.Equal(38.66f, controller.wheels[3].steerAngle, 2);
+        Assert.Equal(53.13f, controller.wheels[2].steerAngle, 2);
+        Assert.Equal(0f, controller.wheels[0].steerAngle);
+        Assert.Equal(0f, controller.wheels[1].steerAngle);
+
+        Input.SetAxis("Horizontal", -1);
+        body.velocity = new Vector3(-40, 0, 0);
+        PlayerLoop.Step();
+        // Half of top speed gives a radius of about 21, and the left wheel is now the inner one.
+        Assert.InRange(controller.currentTurnRadius, 20.5f, 21.5f);
+        Assert.InRange(controller.wheels[3].steerAngle, -6f, -5f);
+        Assert.True(controller.wheels[3].steerAngle < controller.wheels[2].steerAngle);
+    }
+
+    [Fact]
+    public void SpeedIsShownCappedAndPlaysTheEffectAbove170()
+    {
+        PlayerLoop.Step(50);
+        body.velocity = new Vector3(-10, 0, 0);
+        PlayerLoop.Step();
+        Assert.Equal("36 Kmh", controller.displayVitesseKmh.text);
+        Assert.False(controller.particleSpeedEffect.isPlaying);
+        Assert.Equal(new Vector3(0, -0.3f, 0).ToString(), body.centerOfMass.ToString());
+
+        body.velocity = new Vector3(-100, 0, 0);
+        PlayerLoop.Step();
+        Assert.Equal("360 Kmh", controller.displayVitesseKmh.text);
+        Assert.InRange(body.velocity.magnitude, 79.5f, 80.5f);
+        Assert.True(controller.particleSpeedEffect.isPlaying);
+
+        body.velocity = new Vector3(-40, 0, 0);
+        PlayerLoop.Step();
+        Assert.False(controller.particleSpeedEffect.isPlaying);
+    }
+
+    [Fact]
+    public void RearWingBreaksAtTheBarrierOnlyAbove30Kmh()
+    {
+        PlayerLoop.Step(50);
+        // The detector sits 1.3 ahead of the car and the barrier's face at x = -39.5, within its 3.
+        car.transform.position = new Vector3(-36, car.transform.position.y, 0);
+        body.velocity = new Vector3(-5, 0, 0);
+        PlayerLoop.Step();
+        Assert.NotNull(GameObject.Find("aileR"));
+        Assert.Null(GameObject.Find("aileR_broken"));
+
+        body.velocity = new Vector3(-10, 0, 0);
+        PlayerLoop.Step();
+        Assert.Null(GameObject.Find("aileR"));
+        Assert.NotNull(GameObject.Find("aileR_broken"));
+        Assert.Null(GameObject.Find("aileRDetector"));
+
+        PlayerLoop.Step(749);
+        Assert.NotNull(GameObject.Find("aileR_broken"));
+        PlayerLoop.Step();
+        Assert.Null(GameObject.Find("aileR_broken"));
+    }
+
+    [Fact]
+    public void CameraZoneFlagIsSetInsideAndClearedOnExit()
+    {
+        PlayerLoop.Step();
+        car.transform.position = new Vector3(-15, car.transform.position.y, 0);
+        PlayerLoop.Step();
+        Assert.True(controller.fkCameraSwitch);
+        PlayerLoop.Step();
+        Assert.True(controller.fkCameraSwitch);
+
+        car.transform.position = new Vector3(-5, car.transform.position.y, 0);
+        PlayerLoop.Step();
+        Assert.False(controller.fkCameraSwitch);
+    }
+
+    [Fact]
+    public void ChaseCameraSwitchesOffsetsInTheAirAndRotationInZones()
+    {
+        CameraFollow01 camera = GameObject.Find("camera").GetComponent<CameraFollow01>();
+        PlayerLoop.Step(100);
+        Assert.False(camera.activeWorldPosition);
+        Assert.True(camera.activeLookAt);
+        // Local offset (6, 2, 0), facing the car.
+        Assert.True((camera.transform.position - (car.transform.position + new Vector3(6, 2, 0))).magnitude < 0.05f);
+        Vector3 toCar = (car.transform.position - camera.transform.position).normalized;
+        Assert.Equal(1f, Dot(camera.transform.forward, toCar), 3);
+
+        // In the zone the camera takes the car's rotation times offsetRotation.
+        car.transform.position = new Vector3(-15, car.transform.position.y, 0);
+        PlayerLoop.Step(100);
+        Assert.False(camera.activeLookAt);
+        Assert.Equal(1f, Dot(camera.transform.forward, camera.offsetRotation * new Vector3(0, 0, 1)), 3);
+
+        // Held up out of the wheels' reach: the world offset (6, 3, 0).
+        car.transform.position = new Vector3(0, 20, 0);
+        Physics.gravity = Vector3.zero;
+        PlayerLoop.Step(60);
+        Assert.True(camera.activeWorldPosition);
+        Assert.InRange(camera.transform.position.y - car.transform.position.y, 2.7f, 3.3f);
+    }
+
+    static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 }
