@@ -8,10 +8,7 @@ namespace UnityEngine.InputSystem
 {
     public class InputAction
     {
-        public struct CallbackContext
-        {
-            public InputAction action;
-        }
+        public struct CallbackContext { }
 
         public readonly string name;
         readonly string binding;
@@ -31,7 +28,7 @@ namespace UnityEngine.InputSystem
         internal static void Raise(string path, bool press)
         {
             foreach (InputAction action in InputSystem.enabled.Where(a => a.binding == path).ToList())
-                (press ? action.performed : action.canceled)?.Invoke(new CallbackContext { action = action });
+                (press ? action.performed : action.canceled)?.Invoke(new CallbackContext());
         }
     }
 
