@@ -46,6 +46,4 @@ public class CameraTests : SceneTest
     {
         Assert.Equal(1f, Dot(camera.forward, (point - camera.position).normalized), 3);
     }
-
-    static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 }

@@ -157,6 +157,4 @@ public class CarTests : SceneTest
         Assert.True(camera.activeWorldPosition);
         Assert.InRange(camera.transform.position.y - car.transform.position.y, 2.7f, 3.3f);
     }
-
-    static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 }

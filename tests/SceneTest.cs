@@ -12,4 +12,6 @@ public abstract class SceneTest
     {
         PlayerLoop.Reset();
     }
+
+    protected static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 }
