@@ -127,6 +127,9 @@ public class amortisseurRemorque : MonoBehaviour
 
         // Needs an object tagged chariot with ConfJointTest on it, or this throws.
         attached = GameObject.FindGameObjectWithTag("chariot").GetComponent<ConfJointTest>();
+
+        // The first contact compares against the rest length, not 0.
+        springLength = restLength;
     }
 
     // Update is called once per frame
@@ -164,9 +167,9 @@ public class amortisseurRemorque : MonoBehaviour
         if (Physics.Raycast(ray, out hit, rayLength))
         {
 
-            // Division binds first, so wheelRadius is added after dividing; the Clamp below keeps
-            // the result within 0 to 1.
-            distancePercentage = 1 - (hit.distance / maxLength + wheelRadius);
+            // 0 at the ray's full length, 1 at the wheel's origin; the Clamp below keeps the result
+            // within 0 to 1.
+            distancePercentage = 1 - (hit.distance / (maxLength + wheelRadius));
             distancePercentage = Mathf.Clamp(distancePercentage, 0f, 1f);
 
             groundTouch = true;

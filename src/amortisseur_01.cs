@@ -87,6 +87,8 @@ public class amortisseur_01 : MonoBehaviour
     {
         // The Rigidbody must sit on the root object of this wheel's hierarchy.
         rb = transform.root.GetComponent<Rigidbody>();
+        // The first contact compares against the rest length, not 0.
+        springLength = restLength;
     }
 
     void Update()
@@ -110,7 +112,7 @@ public class amortisseur_01 : MonoBehaviour
 
         if (Physics.Raycast(ray, out hit, rayLength))
         {
-            distancePercentage = 1f - (hit.distance / maxLength + wheelRadius);
+            distancePercentage = 1f - (hit.distance / (maxLength + wheelRadius));
             distancePercentage = Mathf.Clamp(distancePercentage, 0f, 1f);
             groundTouch = true;
             target.position = hit.point;

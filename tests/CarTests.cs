@@ -24,6 +24,8 @@ public class CarTests : SceneTest
     {
         PlayerLoop.Step(100);
         Assert.All(controller.wheels, wheel => Assert.True(wheel.groundTouch));
+        // The ground is at y = 0: 0 at the ray's full length, 1 at the wheel.
+        Assert.All(controller.wheels, wheel => Assert.Equal(1 - wheel.transform.position.y / wheel.rayLength, wheel.distancePercentage, 3));
         // The box's bottom (0.25 under the root) stays clear of the ground.
         Assert.InRange(car.transform.position.y, 0.4f, 0.6f);
         Assert.InRange(body.velocity.magnitude, 0f, 0.05f);

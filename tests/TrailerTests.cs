@@ -64,6 +64,7 @@ public class TrailerTests : SceneTest
         Rigidbody body = trailer.GetComponent<Rigidbody>();
         amortisseurRemorque[] wheels = { GameObject.Find("roueRemorque_D").GetComponent<amortisseurRemorque>(), GameObject.Find("roueRemorque_G").GetComponent<amortisseurRemorque>() };
         Assert.All(wheels, wheel => Assert.True(wheel.groundTouch));
+        Assert.All(wheels, wheel => Assert.Equal(1 - wheel.transform.position.y / wheel.rayLength, wheel.distancePercentage, 3));
         float parked = trailer.transform.position.y;
         Assert.Equal(new Vector3(0.9f, -1f, 0).ToString(), body.centerOfMass.ToString());
 
