@@ -161,9 +161,10 @@ public class RbMovement_02 : MonoBehaviour
         Quaternion rot = Quaternion.Euler(0.0f, direction, 0.0f);
        
        
-        // Rotates the position around the pivot by the yaw step; with the pivot offset sideways
-        // the body swings around that side.
+        // Rotates the position around the pivot by the yaw step, and the heading with it; with the
+        // pivot offset sideways the body swings around that side.
         rb.MovePosition(rot * (transform.position - pivotPoint.position) + pivotPoint.position);
+        rb.MoveRotation(rot * transform.rotation);
 
 
         VitesseKmH = rb.velocity.magnitude * 3.6f;

@@ -83,10 +83,11 @@ public class PrototypeTests : SceneTest
         Input.SetAxis("Horizontal", 1);
         PlayerLoop.Step();
         Assert.Equal(new Vector3(1, 0.3f, 2).ToString(), movement.pivotPoint.localPosition.ToString());
-        Vector3 before = body.transform.position, pivot = movement.pivotPoint.position;
+        Vector3 before = body.transform.position, pivot = movement.pivotPoint.position, heading = body.transform.forward;
         PlayerLoop.Step();
         Vector3 swung = Quaternion.Euler(0, 1, 0) * (before - pivot) + pivot + movement.rb.velocity * Time.fixedDeltaTime;
         AssertNear(swung, body.transform.position);
+        AssertNear(Quaternion.Euler(0, 1, 0) * heading, body.transform.forward);
     }
 
     [Fact]

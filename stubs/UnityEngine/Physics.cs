@@ -12,11 +12,13 @@ namespace UnityEngine
         public Vector3 centerOfMass;
         internal Vector3 force;
         internal Vector3? movedTo;
+        internal Quaternion? turnedTo;
 
         public void AddForceAtPosition(Vector3 force, Vector3 position) => this.force = this.force + force;
         public void AddRelativeForce(Vector3 force) => this.force = this.force + transform.TransformDirection(force);
         public Vector3 GetPointVelocity(Vector3 worldPoint) => velocity;
         public void MovePosition(Vector3 position) => movedTo = position;
+        public void MoveRotation(Quaternion rotation) => turnedTo = rotation;
     }
 
     public class Collider : Component
@@ -127,7 +129,9 @@ namespace UnityEngine
                 body.velocity = body.velocity + (body.force / body.mass + gravity) * dt;
                 body.transform.position = (body.movedTo ?? body.transform.position) + body.velocity * dt;
                 body.force = Vector3.zero;
+                body.transform.rotation = body.turnedTo ?? body.transform.rotation;
                 body.movedTo = null;
+                body.turnedTo = null;
             }
             foreach (Rigidbody body in bodies)
             {
