@@ -96,7 +96,7 @@ public class ThrusterScript1 : MonoBehaviour
 
                 // At half compression or more, world gravity and this body's velocity are both
                 // zeroed, so the body stops where it is.
-                if (distancePercentage <= 0.5f )
+                if (distancePercentage >= 0.5f )
                 {
                     Debug.Log("= 0.5f");
 
@@ -142,15 +142,15 @@ public class ThrusterScript1 : MonoBehaviour
         foreach (Transform t in thrusters)
         {
             Gizmos.color = Color.yellow;
-            Gizmos.DrawSphere(yellowPointVct, 0.04f);
+            Gizmos.DrawSphere(t.position, 0.04f);
 
             Gizmos.color = Color.cyan;
-            Gizmos.DrawSphere(cyanPointVct, 0.02f);
+            Gizmos.DrawSphere(t.position - t.up * (thrusterDistance / 2), 0.02f);
 
 
 
             Gizmos.color = Color.red;
-            Gizmos.DrawSphere(redPointVct, 0.04f);
+            Gizmos.DrawSphere(t.position - t.up * thrusterDistance, 0.04f);
 
             Gizmos.color = Color.blue;
             Gizmos.DrawSphere(currentPointVct, 0.02f);

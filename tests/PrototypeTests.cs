@@ -155,14 +155,15 @@ public class PrototypeTests : SceneTest
         hover.thrusterStrength = 2000;
         Rigidbody rb = body.GetComponent<Rigidbody>();
 
-        // 0.3 of compression: gravity and velocity are zeroed, then 2000 × 0.3 × 0.02 N lifts it.
+        // 0.3 of compression: 2000 × 0.3 × 0.02 N lifts it against gravity.
+        PlayerLoop.Step();
+        Assert.Equal((12 - 9.81f) * Time.fixedDeltaTime, rb.velocity.y, 3);
+
+        // Half compression or more: gravity and velocity are zeroed, then the lift alone moves it.
+        body.transform.position = new Vector3(0, 0.3f, 0);
+        rb.velocity = new Vector3(0, -1, 0);
         PlayerLoop.Step();
         Assert.Equal(Vector3.zero.ToString(), Physics.gravity.ToString());
-        Assert.Equal(12 * Time.fixedDeltaTime, rb.velocity.y, 3);
-
-        body.transform.position = new Vector3(0, 0.3f, 0);
-        rb.velocity = Vector3.zero;
-        PlayerLoop.Step();
         Assert.Equal(28 * Time.fixedDeltaTime, rb.velocity.y, 3);
 
         body.transform.position = new Vector3(0, 5, 0);
