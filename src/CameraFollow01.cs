@@ -142,7 +142,7 @@ public class CameraFollow01 : MonoBehaviour
 
         
         Gizmos.color = Color.yellow;
-        Gizmos.DrawSphere(lTargetDir, 0.1f);
+        Gizmos.DrawSphere(transform.position + lTargetDir, 0.1f);
 
     }
 }
