@@ -37,9 +37,7 @@ public class Raycast_03 : MonoBehaviour
             // read afterwards is near zero.
             transform.position = hit.point;
 
-            Vector3 current = new Vector3(0, hit.distance, 0);
-
-            this.current = current;
+            current = new Vector3(0, hit.distance, 0);
 
 
             Debug.DrawLine(ray.origin, hit.point, Color.red);

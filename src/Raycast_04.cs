@@ -55,7 +55,6 @@ public class Raycast_04 : MonoBehaviour
 
 
         downwards = transform.TransformDirection(-Vector3.up);
-        Vector3 upwards = transform.TransformDirection(Vector3.down);
 
         RaycastHit hit;
 

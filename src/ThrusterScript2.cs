@@ -13,7 +13,6 @@ public class ThrusterScript2 : MonoBehaviour
     private Rigidbody rb;
     private RaycastHit hit;
     private Ray ray;
-    private Vector3 myGravity;
     private Transform tr;
 
     public float inputV;
