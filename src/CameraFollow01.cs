@@ -12,10 +12,10 @@ public class CameraFollow01 : MonoBehaviour
 
     public Transform carTransform;
 
-    amortisseur_01 amortisseur01;
-    amortisseur_01 amortisseur02;
-    amortisseur_01 amortisseur03;
-    amortisseur_01 amortisseur04;
+    amortisseur_01 amortisseurRR;
+    amortisseur_01 amortisseurRL;
+    amortisseur_01 amortisseurFR;
+    amortisseur_01 amortisseurFL;
 
     [Header("Amortisseurs Touch The Ground")]
     public bool amortisseurRR_TouchGround;
@@ -50,10 +50,10 @@ public class CameraFollow01 : MonoBehaviour
         // Objects are looked up by scene name. Renaming car01_OK or any amortisseur object makes
         // these lines throw.
         carTransform = GameObject.Find("car01_OK").GetComponent<Transform>();
-        amortisseur01 = GameObject.Find("amortisseur_RR").GetComponent<amortisseur_01>();
-        amortisseur02 = GameObject.Find("amortisseur_RL").GetComponent<amortisseur_01>();
-        amortisseur03 = GameObject.Find("amortisseur_FR").GetComponent<amortisseur_01>();
-        amortisseur04 = GameObject.Find("amortisseur_FL").GetComponent<amortisseur_01>();
+        amortisseurRR = GameObject.Find("amortisseur_RR").GetComponent<amortisseur_01>();
+        amortisseurRL = GameObject.Find("amortisseur_RL").GetComponent<amortisseur_01>();
+        amortisseurFR = GameObject.Find("amortisseur_FR").GetComponent<amortisseur_01>();
+        amortisseurFL = GameObject.Find("amortisseur_FL").GetComponent<amortisseur_01>();
         activeLookAt = true;
         activeWorldPosition = false;
 
@@ -62,10 +62,10 @@ public class CameraFollow01 : MonoBehaviour
 
   void Update()
     {
-        amortisseurRR_TouchGround = amortisseur01.groundTouch;
-        amortisseurRL_TouchGround = amortisseur02.groundTouch;
-        amortisseurFR_TouchGround = amortisseur03.groundTouch;
-        amortisseurFL_TouchGround = amortisseur04.groundTouch;
+        amortisseurRR_TouchGround = amortisseurRR.groundTouch;
+        amortisseurRL_TouchGround = amortisseurRL.groundTouch;
+        amortisseurFR_TouchGround = amortisseurFR.groundTouch;
+        amortisseurFL_TouchGround = amortisseurFL.groundTouch;
 
         // The car counts as airborne only when no wheel reports contact.
         if(amortisseurRR_TouchGround == false && 

@@ -126,7 +126,7 @@ public class CarController_01 : MonoBehaviour
         rb.centerOfMass = centerOfMass1.localPosition + centerOfMass2.localPosition + centerOfMass3.localPosition; 
 
         // Must follow the speed update above, since the radius depends on vitesseMS.
-        trunRadiusStifness();
+        turnRadiusStiffness();
 
         DisplayText();
 
@@ -165,7 +165,7 @@ public class CarController_01 : MonoBehaviour
         }
     }
 
-    private void trunRadiusStifness()
+    private void turnRadiusStiffness()
     {
         // Faster means a wider turn. At 40 of 80 m/s the factor is 0.5, so the radius is 21. At
         // rest it is 2, and at top speed 40.

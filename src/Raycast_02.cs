@@ -36,12 +36,12 @@ public class Raycast_02 : MonoBehaviour
          
 
         float accelerationHorizontal = Input.GetAxis("Horizontal");
-        float specdHorizontal = accelerationHorizontal * speed * Time.deltaTime;
+        float speedHorizontal = accelerationHorizontal * speed * Time.deltaTime;
 
 
 
         // Vertical drives local -X and Horizontal drives local Z.
-        transform.Translate(-speedVertical, 0, specdHorizontal);
+        transform.Translate(-speedVertical, 0, speedHorizontal);
 
         float step = speedNormal * Time.deltaTime;
         float rayLength = 2;
